@@ -1,0 +1,7 @@
+namespace Assets._Scripts
+{
+	public interface HasSituation
+	{
+		Situation GetSituation();
+	}
+}

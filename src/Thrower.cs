@@ -1,0 +1,23 @@
+using UnityEngine;
+
+using Assets._Scripts;
+
+
+
+public class Thrower : MonoBehaviour
+	{
+		private ItemController item;
+		void Start()
+		{
+		}
+
+		void Update()
+		{			
+		}
+
+
+
+
+
+
+	}
