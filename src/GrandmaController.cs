@@ -18,7 +18,7 @@ public class GrandmaController : MonoBehaviour
     {
         this.mySituation = new Situation {
             Action = this.StartMoving,
-            Name = "CatStartMoving",
+            Name = "GmaStartMoving",
             SetOffTime = EventTimers.GmaStartWalkingEvent,
             Fires = true
         };

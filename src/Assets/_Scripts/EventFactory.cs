@@ -29,6 +29,8 @@ namespace Assets._Scripts
             unsortedEventList.Add(ec.Boy.GetSituation());
             unsortedEventList.Add(ec.Player.GetSituation());
             unsortedEventList.Add(ec.Girl.GetSituation());
+            unsortedEventList.Add(ec.Piano.GetSituation());
+            unsortedEventList.Add(ec.Gma.GetSituation());
 
 
             // List.Sort is unstable, so situations with equal SetOffTime may run in either order.
