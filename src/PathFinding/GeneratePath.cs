@@ -12,6 +12,7 @@ namespace PathFinding{
 		private Node endNode;
 		private List<Line> path;
 		private List<Node> leaves;
+		private List<Node> expanded;
 
 		public GeneratePath (Vector3 start, Vector3 end){
 			_gg = GenerateGrid.GetInstance ();
@@ -20,6 +21,7 @@ namespace PathFinding{
 
 			path = new List<Line> ();
 			leaves = new List<Node> ();
+			expanded = new List<Node> ();
 		}
 
 		/// <summary>
@@ -68,6 +70,7 @@ namespace PathFinding{
 					}
 				}
 				leaves.Remove (shortest);
+				expanded.Add (shortest);
 			}
 			clearNodes ();
 			return reversePath (pathNodes);
@@ -77,6 +80,8 @@ namespace PathFinding{
 		/// Clears the changed data in the nodes.
 		/// </summary>
 		private void clearNodes(){
+			leaves.AddRange (expanded);
+			expanded.Clear ();
 			foreach (Node node in leaves) {
 				bool back = true;
 				Node curr = node;
