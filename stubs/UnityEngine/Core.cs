@@ -193,7 +193,7 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        private static float Wrap(float angle) => (angle % 360 + 360) % 360;
+        internal static float Wrap(float angle) => (angle % 360 + 360) % 360;
         private static float Sin(float degrees) => Mathf.Sin(degrees * Mathf.Deg2Rad);
         private static float Cos(float degrees) => Mathf.Cos(degrees * Mathf.Deg2Rad);
     }

@@ -54,10 +54,8 @@ namespace UnityEngine
         {
             float pitch = -MathF.Atan2(forward.y, Mathf.Sqrt(forward.x * forward.x + forward.z * forward.z));
             float yaw = MathF.Atan2(forward.x, forward.z);
-            return new Quaternion(new Vector3(Wrap(pitch * Mathf.Rad2Deg), Wrap(yaw * Mathf.Rad2Deg), 0));
+            return new Quaternion(new Vector3(Transform.Wrap(pitch * Mathf.Rad2Deg), Transform.Wrap(yaw * Mathf.Rad2Deg), 0));
         }
-
-        private static float Wrap(float angle) => (angle + 360) % 360;
     }
 
     public struct Color
