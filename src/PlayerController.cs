@@ -45,9 +45,8 @@ public class PlayerController : MonoBehaviour
 	   if (currentInteraction != null && i.Name == currentInteraction.Name)
 	   {
 		   currentInteraction = null;
+		   interactionText.text = string.Empty;
 	   } 
-	
-		interactionText.text = string.Empty;
 	}
 
 	public void GiveItem(Item item)

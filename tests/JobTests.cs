@@ -184,6 +184,7 @@ public class JobTests
         Assert.Equal(-7.75f, player.position.x, 3);
         Assert.Equal(90, player.eulerAngles.y, 3);
         Assert.Contains("Player_Body: walking = false", Play.Run(0.02f));
+        Assert.Equal(90, player.eulerAngles.y, 3);
         Play.Run(1, mouseX: 1);
         Assert.Equal(75, control.eulerAngles.y, 3);
         Vector3 from = player.position;
@@ -222,6 +223,15 @@ public class JobTests
         }
         Assert.InRange(most, 2, 20);
         Assert.DoesNotContain(first, Engine.Objects);
+
+        // With one spawn point a walker's path is one node long.
+        foreach (GameObject point in GameObject.FindGameObjectsWithTag("SpawnPoint").Skip(1))
+        {
+            Object.Destroy(point);
+        }
+        Play.Run(Engine.DeltaTime);
+        new GameObject("One point").AddComponent<NPCController>().npc = Play.Get<NPCController>("Crowd").npc;
+        Assert.DoesNotContain("Exception", Play.Run(1));
     }
 
     [Fact]

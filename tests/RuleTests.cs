@@ -17,7 +17,7 @@ public class RuleTests
         PlayerMovement movement = new GameObject("Player").AddComponent<PlayerMovement>();
         Assert.Equal(90, movement.DetermineRotation(0, 1));
         Assert.Equal(135, movement.DetermineRotation(-1, 1));
-        Assert.Equal(292.5f, movement.DetermineRotation(1, -1));
+        Assert.Equal(315, movement.DetermineRotation(1, -1));
         Assert.Equal(-1, movement.DetermineRotation(0, 0));
     }
 
@@ -63,6 +63,8 @@ public class RuleTests
         Assert.False(cut.enabled);
         Assert.Empty(cut.Connections);
         Assert.DoesNotContain(grid.Grids.SelectMany(g => g.nodes).SelectMany(n => n.Connections), l => l.To == cut);
+        Assert.Null(new GeneratePath(new Vector3(-12, 0, 12), new Vector3(-7.4f, 0, 30.1f)).GetPath());
+        Assert.NotNull(new GeneratePath(new Vector3(-12, 0, 12), new Vector3(-3, 0, 70)).GetPath());
     }
 
     [Fact]

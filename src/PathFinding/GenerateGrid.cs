@@ -91,7 +91,7 @@ namespace PathFinding
 					// Skips the last point of a row, which has no right neighbour.
 					if((n.ID + 1) % gt.height != 0)
 					{
-						if(n.ID - gt.height > 0)
+						if(n.ID - gt.height >= 0)
 						{
 							Line line = new Line(n, gt.nodes[n.ID + 1 - gt.height]);
 						}
@@ -101,11 +101,11 @@ namespace PathFinding
 							Line line3 = new Line(n, gt.nodes[n.ID + 1 + gt.height]);
 						}
 					}
-					if(n.ID - gt.height > 0)
+					if(n.ID - gt.height >= 0)
 					{
 						Line line = new Line(n, gt.nodes[n.ID - gt.height]);
 					}
-					if(n.ID + gt.height < gt.nodes.Count-1)
+					if(n.ID + gt.height < gt.nodes.Count)
 					{
 						Line line = new Line(n, gt.nodes[n.ID + gt.height]);
 					}
@@ -117,7 +117,7 @@ namespace PathFinding
 							Line line = new Line(n, gt.nodes[n.ID - 1 - gt.height]);
 						}
 						Line line2 = new Line(n, gt.nodes[n.ID - 1]);
-						if(n.ID + gt.height < gt.nodes.Count-1)
+						if(n.ID + gt.height < gt.nodes.Count)
 						{
 							Line line3 = new Line(n, gt.nodes[n.ID - 1 + gt.height]);
 						}

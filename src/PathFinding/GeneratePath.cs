@@ -44,6 +44,10 @@ namespace PathFinding{
 			List<Node> pathNodes = new List<Node> ();
 			while (calculate) {
 				Node shortest = getShortestLeave ();
+				if (shortest == null) {
+					clearNodes ();
+					return null;
+				}
 				foreach (Line l in shortest.Connections) {
 					if (l.To == endNode) {
 						bool makePath = true;

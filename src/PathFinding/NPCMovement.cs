@@ -38,7 +38,7 @@ namespace PathFinding
 		public void InitPath(bool m){
 			currentPath = Paths.Dequeue ();
 			transform.position = currentPath [0].Vector3 (transform.position.y);
-			_currTarget = 1;
+			_currTarget = currentPath.Count > 1 ? 1 : 0;
 			lastTarget = currentPath [0];
 			Moving = m;
 			if (currentPath != null) {
@@ -108,8 +108,8 @@ namespace PathFinding
 		/// Returns a value indicating whether the NPC has reached its target or not
 		/// </summary>
 		private bool reachedTarget(){
-			if(Vector3.Distance(transform.position, currentPath[_currTarget].Vector3(transform.position.y)) < 
-					Vector3.Distance(transform.position, lastTarget.Vector3(transform.position.y))){		
+			if(Vector3.Distance(transform.position, lastTarget.Vector3(transform.position.y)) >= 
+					Vector3.Distance(currentPath[_currTarget].Vector3(transform.position.y), lastTarget.Vector3(transform.position.y))){		
 				return true;
 			}
 			return false;

@@ -63,7 +63,7 @@ namespace Player {
 					transform.position += _cameraController.transform.forward * verticalTranslation * Time.deltaTime;
 					transform.position += _cameraController.transform.right * horizontalTranslation * Time.deltaTime;
 					float newAngle = DetermineRotation (horizontalTranslation, verticalTranslation);
-					if (!FloatEqual (currentAngle, newAngle)) {
+					if (!FloatEqual (currentAngle, newAngle) && !FloatEqual (newAngle, noRotation)) {
 						currentAngle = DetermineRotation (horizontalTranslation, verticalTranslation);
 						transform.eulerAngles = new Vector3 (0, 
 		                                            (_cameraController.transform.eulerAngles.y + DetermineRotation (verticalTranslation, horizontalTranslation)) % 360, 
@@ -116,7 +116,7 @@ namespace Player {
 			if (!FloatEqual (angle1, noRotation) && !FloatEqual (angle2, noRotation)) {
 				angle = (angle1 + angle2) / 2;
 				if (FloatEqual(angle2, leftDirection) && FloatEqual(angle1, forwardDirection)) {
-					angle = 292.5f;
+					angle = 315f;
 				}
 			}else if(!FloatEqual(angle1, noRotation) || !FloatEqual(angle2, noRotation)){
 				angle = FloatEqual(angle1, noRotation)?angle2: angle1;
