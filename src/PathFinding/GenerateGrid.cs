@@ -60,10 +60,9 @@ namespace PathFinding
 
 			Vector3 pos = obj.transform.position;
 
-			// The fields are filled crosswise: gt.height holds the points per row along x,
-			// gt.width the number of rows along z. All index maths below relies on this.
-			gridTracker.width = height;
-			gridTracker.height = width;
+			// gt.width holds the points per row along x, gt.height the number of rows along z.
+			gridTracker.width = width;
+			gridTracker.height = height;
 
 			pos.x -= t.x / 2f;
 			pos.z -= t.z / 2f;
@@ -89,37 +88,37 @@ namespace PathFinding
 			foreach (GridTracker gt in Grids) {
 				foreach (Node n in gt.nodes) {
 					// Skips the last point of a row, which has no right neighbour.
-					if((n.ID + 1) % gt.height != 0)
+					if((n.ID + 1) % gt.width != 0)
 					{
-						if(n.ID - gt.height >= 0)
+						if(n.ID - gt.width >= 0)
 						{
-							Line line = new Line(n, gt.nodes[n.ID + 1 - gt.height]);
+							Line line = new Line(n, gt.nodes[n.ID + 1 - gt.width]);
 						}
 						Line line2 = new Line(n, gt.nodes[n.ID + 1]);
-						if(n.ID + gt.height < gt.nodes.Count-1)
+						if(n.ID + gt.width < gt.nodes.Count-1)
 						{
-							Line line3 = new Line(n, gt.nodes[n.ID + 1 + gt.height]);
+							Line line3 = new Line(n, gt.nodes[n.ID + 1 + gt.width]);
 						}
 					}
-					if(n.ID - gt.height >= 0)
+					if(n.ID - gt.width >= 0)
 					{
-						Line line = new Line(n, gt.nodes[n.ID - gt.height]);
+						Line line = new Line(n, gt.nodes[n.ID - gt.width]);
 					}
-					if(n.ID + gt.height < gt.nodes.Count)
+					if(n.ID + gt.width < gt.nodes.Count)
 					{
-						Line line = new Line(n, gt.nodes[n.ID + gt.height]);
+						Line line = new Line(n, gt.nodes[n.ID + gt.width]);
 					}
 					// Skips the first point of a row, which has no left neighbour.
-					if(n.ID % gt.height != 0)
+					if(n.ID % gt.width != 0)
 					{
-						if(n.ID - gt.height > 0)
+						if(n.ID - gt.width > 0)
 						{
-							Line line = new Line(n, gt.nodes[n.ID - 1 - gt.height]);
+							Line line = new Line(n, gt.nodes[n.ID - 1 - gt.width]);
 						}
 						Line line2 = new Line(n, gt.nodes[n.ID - 1]);
-						if(n.ID + gt.height < gt.nodes.Count)
+						if(n.ID + gt.width < gt.nodes.Count)
 						{
-							Line line3 = new Line(n, gt.nodes[n.ID - 1 + gt.height]);
+							Line line3 = new Line(n, gt.nodes[n.ID - 1 + gt.width]);
 						}
 					}
 				}
@@ -132,8 +131,8 @@ namespace PathFinding
 				// Half a step beyond each edge, the closest node over all grids is linked both
 				// ways. Finding the edge node itself means no neighbouring surface, and the loop
 				// stops. This needs at least two rows and two points per row.
-				Vector3 offset = (gt.nodes[0].Vector3(0) - gt.nodes[gt.height].Vector3(0))/2f;
-				for(int i = 0; i < gt.height; i++)
+				Vector3 offset = (gt.nodes[0].Vector3(0) - gt.nodes[gt.width].Vector3(0))/2f;
+				for(int i = 0; i < gt.width; i++)
 				{
 					Node n = findClosestNode(gt.nodes[i].Vector3(0.0f) + offset);
 					if(n != gt.nodes[i])
@@ -146,14 +145,14 @@ namespace PathFinding
 						break;
 					}
 				}
-				offset = (gt.nodes[(gt.width - 1)* gt.height].Vector3(0) - gt.nodes[(gt.width - 2)* gt.height].Vector3(0))/2f;
-				for(int i = 0; i < gt.height; i++)
+				offset = (gt.nodes[(gt.height - 1)* gt.width].Vector3(0) - gt.nodes[(gt.height - 2)* gt.width].Vector3(0))/2f;
+				for(int i = 0; i < gt.width; i++)
 				{
-					Node n = findClosestNode(gt.nodes[(gt.width - 1)* gt.height + i].Vector3(0.0f) + offset);
-					if(n != gt.nodes[(gt.width - 1)* gt.height + i])
+					Node n = findClosestNode(gt.nodes[(gt.height - 1)* gt.width + i].Vector3(0.0f) + offset);
+					if(n != gt.nodes[(gt.height - 1)* gt.width + i])
 					{
-						Line l1 = new Line(n, gt.nodes[(gt.width - 1)* gt.height + i]);
-						Line l2 = new Line(gt.nodes[(gt.width - 1)* gt.height + i], n);
+						Line l1 = new Line(n, gt.nodes[(gt.height - 1)* gt.width + i]);
+						Line l2 = new Line(gt.nodes[(gt.height - 1)* gt.width + i], n);
 					}
 					else
 					{
@@ -163,27 +162,27 @@ namespace PathFinding
 
 
 				offset = (gt.nodes[0].Vector3(0) - gt.nodes[1].Vector3(0))/2f;
-				for(int i = 0; i < gt.width; i++)
+				for(int i = 0; i < gt.height; i++)
 				{
-					Node n = findClosestNode(gt.nodes[i * gt.height ].Vector3(0.0f) + offset);
-					if(n != gt.nodes[i* gt.height])
+					Node n = findClosestNode(gt.nodes[i * gt.width ].Vector3(0.0f) + offset);
+					if(n != gt.nodes[i* gt.width])
 					{
-						Line l1 = new Line(n, gt.nodes[i* gt.height]);
-						Line l2 = new Line(gt.nodes[i* gt.height], n);
+						Line l1 = new Line(n, gt.nodes[i* gt.width]);
+						Line l2 = new Line(gt.nodes[i* gt.width], n);
 					}
 					else
 					{
 						break;
 					}
 				}
-				offset = (gt.nodes[(gt.height - 1)].Vector3(0) - gt.nodes[(gt.height - 2)].Vector3(0))/2f;
-				for(int i = 0; i < gt.width; i++)
+				offset = (gt.nodes[(gt.width - 1)].Vector3(0) - gt.nodes[(gt.width - 2)].Vector3(0))/2f;
+				for(int i = 0; i < gt.height; i++)
 				{
-					Node n = findClosestNode(gt.nodes[i* gt.height + (gt.height - 1)].Vector3(0.0f) + offset);
-					if(n != gt.nodes[i* gt.height + (gt.height - 1)])
+					Node n = findClosestNode(gt.nodes[i* gt.width + (gt.width - 1)].Vector3(0.0f) + offset);
+					if(n != gt.nodes[i* gt.width + (gt.width - 1)])
 					{
-						Line l1 = new Line(n, gt.nodes[i* gt.height + (gt.height - 1)]);
-						Line l2 = new Line(gt.nodes[i* gt.height + (gt.height - 1)], n);
+						Line l1 = new Line(n, gt.nodes[i* gt.width + (gt.width - 1)]);
+						Line l2 = new Line(gt.nodes[i* gt.width + (gt.width - 1)], n);
 					}
 					else
 					{
@@ -221,27 +220,27 @@ namespace PathFinding
 				float rightNode = -1;
 				// Steps a whole row at a time while the row start gets closer, then scans that
 				// row.
-				if(curr - gt.height > 0)
+				if(curr - gt.width > 0)
 				{
-					leftNode = Vector3.Distance(gt.nodes[curr - gt.height].Vector3(pos.y), pos);
+					leftNode = Vector3.Distance(gt.nodes[curr - gt.width].Vector3(pos.y), pos);
 				}
 				currNode = Vector3.Distance(gt.nodes[curr].Vector3(pos.y), pos);
-				if(curr + gt.height < gt.nodes.Count - 1)
+				if(curr + gt.width < gt.nodes.Count - 1)
 				{
-					rightNode = Vector3.Distance( gt.nodes[curr + gt.height].Vector3(pos.y), pos);
+					rightNode = Vector3.Distance( gt.nodes[curr + gt.width].Vector3(pos.y), pos);
 				}
 				if(leftNode != -1 && leftNode < currNode)
 				{
-					curr -= gt.height;
+					curr -= gt.width;
 				}
 				else if (rightNode != -1 && rightNode < currNode)
 				{
-					curr += gt.height;
+					curr += gt.width;
 				}
 				else
 				{
 					float temp = -1;
-					for(int i =  0 ; i < gt.height; i++)
+					for(int i =  0 ; i < gt.width; i++)
 					{
 						if(Vector3.Distance(gt.nodes[curr  + i].Vector3(pos.y), pos) < temp || temp == -1)
 						{
