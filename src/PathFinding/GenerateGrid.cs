@@ -74,9 +74,7 @@ namespace PathFinding
 		
 			for (int j = 0; j < height; j++) {
 				for (int k = 0; k < width; k++) {
-					float tempx = pos.x + k * _nodeDistance;
-					float tempz = pos.z + j * _nodeDistance;
-					gridTracker.nodes.Add(new Node(j*width + k, (tempx), (tempz)));
+					gridTracker.nodes.Add(new Node(j*width + k, pos.x + k * _nodeDistance, pos.z + j * _nodeDistance));
 				}
 			}
 			Grids.Add(gridTracker);
@@ -92,33 +90,33 @@ namespace PathFinding
 					{
 						if(n.ID - gt.width >= 0)
 						{
-							Line line = new Line(n, gt.nodes[n.ID + 1 - gt.width]);
+							new Line(n, gt.nodes[n.ID + 1 - gt.width]);
 						}
-						Line line2 = new Line(n, gt.nodes[n.ID + 1]);
+						new Line(n, gt.nodes[n.ID + 1]);
 						if(n.ID + gt.width < gt.nodes.Count-1)
 						{
-							Line line3 = new Line(n, gt.nodes[n.ID + 1 + gt.width]);
+							new Line(n, gt.nodes[n.ID + 1 + gt.width]);
 						}
 					}
 					if(n.ID - gt.width >= 0)
 					{
-						Line line = new Line(n, gt.nodes[n.ID - gt.width]);
+						new Line(n, gt.nodes[n.ID - gt.width]);
 					}
 					if(n.ID + gt.width < gt.nodes.Count)
 					{
-						Line line = new Line(n, gt.nodes[n.ID + gt.width]);
+						new Line(n, gt.nodes[n.ID + gt.width]);
 					}
 					// Skips the first point of a row, which has no left neighbour.
 					if(n.ID % gt.width != 0)
 					{
 						if(n.ID - gt.width > 0)
 						{
-							Line line = new Line(n, gt.nodes[n.ID - 1 - gt.width]);
+							new Line(n, gt.nodes[n.ID - 1 - gt.width]);
 						}
-						Line line2 = new Line(n, gt.nodes[n.ID - 1]);
+						new Line(n, gt.nodes[n.ID - 1]);
 						if(n.ID + gt.width < gt.nodes.Count)
 						{
-							Line line3 = new Line(n, gt.nodes[n.ID - 1 + gt.width]);
+							new Line(n, gt.nodes[n.ID - 1 + gt.width]);
 						}
 					}
 				}
@@ -137,8 +135,8 @@ namespace PathFinding
 					Node n = findClosestNode(gt.nodes[i].Vector3(0.0f) + offset);
 					if(n != gt.nodes[i])
 					{
-						Line l1 = new Line(n, gt.nodes[i]);
-						Line l2 = new Line(gt.nodes[i], n);
+						new Line(n, gt.nodes[i]);
+						new Line(gt.nodes[i], n);
 					}
 					else
 					{
@@ -151,8 +149,8 @@ namespace PathFinding
 					Node n = findClosestNode(gt.nodes[(gt.height - 1)* gt.width + i].Vector3(0.0f) + offset);
 					if(n != gt.nodes[(gt.height - 1)* gt.width + i])
 					{
-						Line l1 = new Line(n, gt.nodes[(gt.height - 1)* gt.width + i]);
-						Line l2 = new Line(gt.nodes[(gt.height - 1)* gt.width + i], n);
+						new Line(n, gt.nodes[(gt.height - 1)* gt.width + i]);
+						new Line(gt.nodes[(gt.height - 1)* gt.width + i], n);
 					}
 					else
 					{
@@ -167,8 +165,8 @@ namespace PathFinding
 					Node n = findClosestNode(gt.nodes[i * gt.width ].Vector3(0.0f) + offset);
 					if(n != gt.nodes[i* gt.width])
 					{
-						Line l1 = new Line(n, gt.nodes[i* gt.width]);
-						Line l2 = new Line(gt.nodes[i* gt.width], n);
+						new Line(n, gt.nodes[i* gt.width]);
+						new Line(gt.nodes[i* gt.width], n);
 					}
 					else
 					{
@@ -181,8 +179,8 @@ namespace PathFinding
 					Node n = findClosestNode(gt.nodes[i* gt.width + (gt.width - 1)].Vector3(0.0f) + offset);
 					if(n != gt.nodes[i* gt.width + (gt.width - 1)])
 					{
-						Line l1 = new Line(n, gt.nodes[i* gt.width + (gt.width - 1)]);
-						Line l2 = new Line(gt.nodes[i* gt.width + (gt.width - 1)], n);
+						new Line(n, gt.nodes[i* gt.width + (gt.width - 1)]);
+						new Line(gt.nodes[i* gt.width + (gt.width - 1)], n);
 					}
 					else
 					{
