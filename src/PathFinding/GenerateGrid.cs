@@ -48,15 +48,15 @@ namespace PathFinding
 
 		private void placeNodes(GameObject obj)
 		{
-			Vector3 t;
+			Vector3 size;
 			Bounds bounds = obj.GetComponent<MeshCollider>().bounds;
-			t = bounds.size;
+			size = bounds.size;
 			GridTracker gridTracker = new GridTracker (obj);
 
 			// One more point than whole steps fit. Example: size 4, step 1.5 gives 2 + 1 = 3
 			// points.
-			int height = (int)(t.z / _nodeDistance) + 1;
-			int width = (int)(t.x / _nodeDistance) + 1;
+			int height = (int)(size.z / _nodeDistance) + 1;
+			int width = (int)(size.x / _nodeDistance) + 1;
 
 			Vector3 pos = obj.transform.position;
 
@@ -64,13 +64,13 @@ namespace PathFinding
 			gridTracker.width = width;
 			gridTracker.height = height;
 
-			pos.x -= t.x / 2f;
-			pos.z -= t.z / 2f;
+			pos.x -= size.x / 2f;
+			pos.z -= size.z / 2f;
 
 			// Half the leftover is added so the points sit centred: 4 % 1.5 = 1, shift 0.5, giving
 			// -1.5, 0, 1.5 around the centre.
-			pos.x += (t.x % _nodeDistance) / 2f;
-			pos.z += (t.z % _nodeDistance) / 2f;
+			pos.x += (size.x % _nodeDistance) / 2f;
+			pos.z += (size.z % _nodeDistance) / 2f;
 		
 			for (int j = 0; j < height; j++) {
 				for (int k = 0; k < width; k++) {
@@ -209,45 +209,45 @@ namespace PathFinding
 
 		private Node findClosestNode(GridTracker gt, Vector3 pos)
 		{
-			bool stop = true;
+			bool searching = true;
 			int curr = 0;
 			Node node = null;
-			while (stop) {
-				float leftNode = -1;
-				float currNode = -1;
-				float rightNode = -1;
+			while (searching) {
+				float leftDistance = -1;
+				float currDistance = -1;
+				float rightDistance = -1;
 				// Steps a whole row at a time while the row start gets closer, then scans that
 				// row.
 				if(curr - gt.width > 0)
 				{
-					leftNode = Vector3.Distance(gt.nodes[curr - gt.width].Vector3(pos.y), pos);
+					leftDistance = Vector3.Distance(gt.nodes[curr - gt.width].Vector3(pos.y), pos);
 				}
-				currNode = Vector3.Distance(gt.nodes[curr].Vector3(pos.y), pos);
+				currDistance = Vector3.Distance(gt.nodes[curr].Vector3(pos.y), pos);
 				if(curr + gt.width < gt.nodes.Count - 1)
 				{
-					rightNode = Vector3.Distance( gt.nodes[curr + gt.width].Vector3(pos.y), pos);
+					rightDistance = Vector3.Distance( gt.nodes[curr + gt.width].Vector3(pos.y), pos);
 				}
-				if(leftNode != -1 && leftNode < currNode)
+				if(leftDistance != -1 && leftDistance < currDistance)
 				{
 					curr -= gt.width;
 				}
-				else if (rightNode != -1 && rightNode < currNode)
+				else if (rightDistance != -1 && rightDistance < currDistance)
 				{
 					curr += gt.width;
 				}
 				else
 				{
-					float temp = -1;
+					float closestDistance = -1;
 					for(int i =  0 ; i < gt.width; i++)
 					{
-						if(Vector3.Distance(gt.nodes[curr  + i].Vector3(pos.y), pos) < temp || temp == -1)
+						if(Vector3.Distance(gt.nodes[curr  + i].Vector3(pos.y), pos) < closestDistance || closestDistance == -1)
 						{
 							node = gt.nodes[curr  + i];
-							temp = Vector3.Distance(gt.nodes[curr  + i].Vector3(pos.y), pos);
+							closestDistance = Vector3.Distance(gt.nodes[curr  + i].Vector3(pos.y), pos);
 						}
 					}
 
-					stop = false;
+					searching = false;
 				}
 			}
 			return node;

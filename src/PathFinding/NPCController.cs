@@ -43,11 +43,11 @@ namespace PathFinding{
 		private void spawnNewNPC(){
 			int start = random.Next (0, spawnpoints.Count);
 			int end = 0;
-			bool foundEnd = true;
-			while(foundEnd && spawnpoints.Count > 1){	
+			bool findingEnd = true;
+			while(findingEnd && spawnpoints.Count > 1){	
 				end = random.Next (0, spawnpoints.Count);
 				if(end != start){	
-					foundEnd = false;
+					findingEnd = false;
 				}
 			}
 

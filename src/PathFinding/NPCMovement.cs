@@ -26,21 +26,21 @@ namespace PathFinding
 		//To allow them to go to a destiation, and then be told to go somewhere else afterwards.
 		public Queue<List<Node>> Paths = new Queue<List<Node>>();
 
-		public void InitPath(List<Node> n){
-			Paths.Enqueue (n);
+		public void InitPath(List<Node> path){
+			Paths.Enqueue (path);
 			InitPath (true);
 		}
 
 		/// <summary>
 		/// Initialises the position of the NPC, and sets the animator
 		/// </summary>
-		/// <param name="m">Whether the NPC starts moving.</param>
-		public void InitPath(bool m){
+		/// <param name="moving">Whether the NPC starts moving.</param>
+		public void InitPath(bool moving){
 			currentPath = Paths.Dequeue ();
 			transform.position = currentPath [0].Vector3 (transform.position.y);
 			_currTarget = currentPath.Count > 1 ? 1 : 0;
 			lastTarget = currentPath [0];
-			Moving = m;
+			Moving = moving;
 			if (currentPath != null) {
 				_direction = currentPath [_currTarget].Vector3 (0) - lastTarget.Vector3 (0);
 			}
