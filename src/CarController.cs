@@ -65,7 +65,7 @@ public class CarController : MonoBehaviour, HasSituation
     {
         print(collision.collider.name);
         // Matching on the root name catches hits on any child collider of the cat.
-        if (collision.collider.transform.root.name == ("cat"))
+        if (collision.collider.transform.root.name == "cat")
         {
             crashing = true;
         } else if(collision.collider.name == "Player" && moving){

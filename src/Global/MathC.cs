@@ -10,7 +10,7 @@ namespace Global
         /// </summary>
         public static float RoundToDecimal(float input, float decimals)
         {
-            int rounder = (int)(Mathf.Pow(10, (decimals)));
+            int rounder = (int)Mathf.Pow(10, decimals);
             return Mathf.Round(input * rounder) / rounder;
         }
 

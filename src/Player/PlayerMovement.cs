@@ -38,7 +38,7 @@ namespace Player {
 		void Awake() {
 			movementScript = this.GetComponent<PathFinding.NPCMovement> ();
 			this.mySituation = new Situation {
-				Action = new Situation.EventToFire (EndGame),
+				Action = EndGame,
 				Fires = true,
 				Name = "EndGameEvent",
 				SetOffTime = EventTimers.EndGameTime};
