@@ -16,7 +16,7 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void J1_SituationsFireOnceInTimeOrderAtMostOneAFrame()
+    public void SituationsFireOnceInTimeOrderAtMostOneAFrame()
     {
         Play.Load(1);
         Play.Get<PianoController>("Piano").GetSituation().Fires = false;
@@ -40,7 +40,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_CarDrivesOnItsTimeAndGameIsOverWhenItHitsThePlayerWhileMoving()
+    public void CarDrivesOnItsTimeAndGameIsOverWhenItHitsThePlayerWhileMoving()
     {
         Play.Load(1);
         Transform player = Play.Get<Transform>("Player");
@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_J3_CarHittingTheWalkingCatRollsToAStop_TheCatBleedsStopsAndCutsTheGrid()
+    public void CarHittingTheWalkingCatRollsToAStop_TheCatBleedsStopsAndCutsTheGrid()
     {
         Play.Load(1);
         string printed = Play.Run(21);
@@ -73,7 +73,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_CatIsOfferedFishOnlyWhenThePlayerHoldsOne_AndEatingCancelsItsWalk()
+    public void CatIsOfferedFishOnlyWhenThePlayerHoldsOne_AndEatingCancelsItsWalk()
     {
         Play.Load(1);
         Transform player = Play.Get<Transform>("Player");
@@ -95,7 +95,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_FishstandOffersOneFish_LeavingClearsTheOffer()
+    public void FishstandOffersOneFish_LeavingClearsTheOffer()
     {
         Play.Load(1);
         PlayerController pc = Play.Get<PlayerController>("Player");
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_PushingTheBoxKeepsTheDoorShut()
+    public void PushingTheBoxKeepsTheDoorShut()
     {
         Play.Load(1);
         PlayerController pc = Play.Get<PlayerController>("Player");
@@ -127,7 +127,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_DoorOpensAndTheBoyBreaksIt()
+    public void DoorOpensAndTheBoyBreaksIt()
     {
         Play.Load(1);
         Transform boy = Play.Get<Transform>("Boy");
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_GirlWalksToTheCatOnHerTimeThenTwoMoreLegs()
+    public void GirlWalksToTheCatOnHerTimeThenTwoMoreLegs()
     {
         Play.Load(1);
         Play.Get<CatController>("cat").GetSituation().Fires = false;
@@ -159,7 +159,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_PianoDropsOnTheWalkingGrandma()
+    public void PianoDropsOnTheWalkingGrandma()
     {
         Play.Load(1);
         Assert.Equal(44, Play.Get<Transform>("Grandma").position.z);
@@ -169,13 +169,13 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_MoversHoldTheRope()
+    public void MoversHoldTheRope()
     {
         Assert.Contains("Mover 1: holdingRope = true", Play.Load(1));
     }
 
     [Fact]
-    public void J10_AxesMoveThePlayerAlongTheCameraControlAndMouseTurnsIt()
+    public void AxesMoveThePlayerAlongTheCameraControlAndMouseTurnsIt()
     {
         Play.Load(1);
         Transform player = Play.Get<Transform>("Player");
@@ -195,7 +195,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_AtTheEndThePlayerIsWalkedToTheFamilyScene()
+    public void AtTheEndThePlayerIsWalkedToTheFamilyScene()
     {
         Play.Load(1);
         Play.Run(40.1f);
@@ -205,7 +205,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_CrowdWalksBetweenSpawnPoints()
+    public void CrowdWalksBetweenSpawnPoints()
     {
         Play.Load(1);
         GameObject first = null;
@@ -235,7 +235,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_GridIsDrawnOnlyWithDrawNodes()
+    public void GridIsDrawnOnlyWithDrawNodes()
     {
         Play.Load(1, drawNodes: true);
         int lines = GenerateGrid.GetInstance().Grids.SelectMany(g => g.nodes).Sum(n => 1 + n.Connections.Count);
@@ -245,7 +245,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_MenuTurnsTheCameraPlaysAndQuits()
+    public void MenuTurnsTheCameraPlaysAndQuits()
     {
         Play.Load(0);
         Transform camera = GameObject.FindGameObjectWithTag("MainCamera").transform;
@@ -261,7 +261,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_SignCirclesToFaceThePlayerAndShowsOnlyNearIt()
+    public void SignCirclesToFaceThePlayerAndShowsOnlyNearIt()
     {
         Play.Load(1);
         GameObject panel = Play.Get<UIController>("Sign").panel;
@@ -279,7 +279,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_MathHelpers()
+    public void MathHelpers()
     {
         Assert.Equal(3.14f, MathC.RoundToDecimal(3.14159f, 2));
         Assert.Equal(6, MathC.Vector3ToFloat(new Vector3(1, 2, 3)));

@@ -44,7 +44,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void J12_GridsFromEverySurfaceLinkedAndJoined_DisablingANodeCutsItOut()
+    public void GridsFromEverySurfaceLinkedAndJoined_DisablingANodeCutsItOut()
     {
         Play.Load(1);
         GenerateGrid grid = GenerateGrid.GetInstance();
