@@ -43,7 +43,7 @@ namespace PathFinding{
 			startNode.DistanceTracker = calculateNodeDistance (startNode);
 			List<Node> pathNodes = new List<Node> ();
 			while (calculate) {
-				Node shortest = getShortestLeave ();
+				Node shortest = getShortestLeaf ();
 				if (shortest == null) {
 					clearNodes ();
 					return null;
@@ -157,8 +157,8 @@ namespace PathFinding{
 		/// <summary>
 		/// Returns the leaf with the shortest calculated distance to the end node
 		/// </summary>
-		/// <returns>The shortest leave.</returns>
-		private Node getShortestLeave(){
+		/// <returns>The shortest leaf.</returns>
+		private Node getShortestLeaf(){
 			float distance = -1;
 			Node shortest = null;
 			foreach (Node n in leaves) {
